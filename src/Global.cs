@@ -393,9 +393,9 @@ namespace 药品资质备案信息采集
                                 sValues += ",";
                             }
 
-                            sSql += sField;
-                            // AK090 is written the same way on insert and on update, with no "="
-                            // form. This differs from the quoted branches below.
+                            // An UPDATE takes the "AK090=value" form; an INSERT puts the value in
+                            // the VALUES list.
+                            sSql += bUpdate ? sField + "=" + li.sAKA090 : sField;
                             sValues += li.sAKA090;
                             nStep++;
                         }
@@ -449,7 +449,7 @@ namespace 药品资质备案信息采集
                                 sValues += ",";
                             }
                             
-                            sSql += sField;
+                            sSql += bUpdate ? sField + "=" + li.sAKA090 : sField;
                             sValues += li.sAKA090;
                             nStep++;
                         }
@@ -470,7 +470,7 @@ namespace 药品资质备案信息采集
                                 sValues += ",";
                             }
 
-                            sSql += sField;
+                            sSql += bUpdate ? sField + "=" + li.sAKA090 : sField;
                             sValues += li.sAKA090;
                             nStep++;
                         }
@@ -686,33 +686,7 @@ namespace 药品资质备案信息采集
                         }
                     }
 
-                    int[] nChildColumn = GetChildColumn(ref fpSpread,sChildFields, nFieldStart);
-
-                    Row rowBegin = fpSpread.GetRowFromTag(null, "DrugBegin");
-                    Row rowEnd = fpSpread.GetRowFromTag(null, "DrugEnd");
-                    int nBegin = rowBegin.Index + 1;
-                    int nEnd = rowEnd.Index;
-
-                    // Drug rows fill the grid between the DrugBegin and DrugEnd markers. Extra
-                    // database rows beyond that space are not shown.
-                    for (int i = nBegin; i < nEnd; i++)
-                    {
-                        if (i - nBegin >= dtChild.Rows.Count)
-                            break;
-
-                        // The drug ID is kept in the row Tag, which GetChildrenInsertOrUpdateSQL
-                        // later reads to choose between UPDATE and DELETE.
-                        fpSpread.Rows[i].Tag = dtChild.Rows[i - nBegin]["ID"];
-
-                        for (int j = nFieldStart; j < sChildFields.Length; j++)
-                        {
-                            Cell cell = fpSpread.Cells[i, nChildColumn[j - nFieldStart]];
-                            if (cell != null)
-                            {
-                                cell.Text = UnEscapeString(dtChild.Rows[i - nBegin][sChildFields[j]].ToString());
-                            }
-                        }
-                    }
+                    BindDrugRows(ref fpSpread, dtChild, sChildFields, nFieldStart);
                     // Locking runs after the values are bound, so catalogue cells filled from the
                     // record become read-only.
                     LockLeechdom(ref fpSpread,tableType);
@@ -725,6 +699,40 @@ namespace 药品资质备案信息采集
                 // Close runs after failures too, because the catch above does not rethrow. The
                 // using block also disposes the connection.
                 db.Close();
+            }
+        }
+
+        /// <summary>
+        /// 将药品数据写入DrugBegin和DrugEnd之间的药品行
+        /// </summary>
+        public static void BindDrugRows(ref SheetView fpSpread, DataTable dtChild, string[] sChildFields, int nFieldStart)
+        {
+            int[] nChildColumn = GetChildColumn(ref fpSpread,sChildFields, nFieldStart);
+
+            Row rowBegin = fpSpread.GetRowFromTag(null, "DrugBegin");
+            Row rowEnd = fpSpread.GetRowFromTag(null, "DrugEnd");
+            int nBegin = rowBegin.Index + 1;
+            int nEnd = rowEnd.Index;
+
+            // Drug rows fill the grid between the DrugBegin and DrugEnd markers. Extra
+            // database rows beyond that space are not shown.
+            for (int i = nBegin; i < nEnd; i++)
+            {
+                if (i - nBegin >= dtChild.Rows.Count)
+                    break;
+
+                // The drug ID is kept in the row Tag, which GetChildrenInsertOrUpdateSQL
+                // later reads to choose between UPDATE and DELETE.
+                fpSpread.Rows[i].Tag = dtChild.Rows[i - nBegin]["ID"];
+
+                for (int j = nFieldStart; j < sChildFields.Length; j++)
+                {
+                    Cell cell = fpSpread.Cells[i, nChildColumn[j - nFieldStart]];
+                    if (cell != null)
+                    {
+                        cell.Text = UnEscapeString(dtChild.Rows[i - nBegin][sChildFields[j]].ToString());
+                    }
+                }
             }
         }
 
@@ -772,11 +780,11 @@ namespace 药品资质备案信息采集
                 OleDbTransaction trans = db.BeginTransaction();
                 try
                 {
-                    if (dbo.ExecuteSQLNonquery(db, trans, sSql) == 1)
+                    if (dbo.ExecuteSQLNonquery(db, trans, sSql) == 1 && sSql.StartsWith("INSERT"))
                     {
-                        // When the form statement affects exactly one row, sId is replaced with
-                        // the highest ID in the form table, read inside the same transaction, and
-                        // the drug statements below are linked to that ID.
+                        // When the form statement inserts a new row, sId becomes the highest ID
+                        // in the form table, read inside the same transaction, and the drug
+                        // statements below are linked to that ID. An UPDATE keeps sId.
                         sId = GetLastInsertId(dbo, db, trans,sTableName);
                     }
 
@@ -794,12 +802,12 @@ namespace 药品资质备案信息采集
                     foreach (string item in sSQLChildren)
                     {
                         int nRet = dbo.ExecuteSQLNonquery(db, trans, item);
-                        // nBegin moves forward only on a one-row result. A new ID is stored in
-                        // that row's Tag, so the next save issues an UPDATE for the row instead of
-                        // a second INSERT.
+                        // nBegin moves forward only on a one-row result. An INSERT stores the new
+                        // ID in that row's Tag, so the next save issues an UPDATE for the row
+                        // instead of a second INSERT.
                         if (nRet == 1)
                         {
-                            if (!item.ToUpper().StartsWith("DELETE"))
+                            if (item.ToUpper().StartsWith("INSERT"))
                             {
                                 string sNewDrugID = GetLastInsertId(dbo, db, trans, sDrugTableName);
                                 fpSpread.Rows[nBegin].Tag = sNewDrugID;

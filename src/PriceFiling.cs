@@ -13,6 +13,8 @@ namespace 药品资质备案信息采集
 		private FarPoint.Win.Spread.FpSpread fpSpread1;
 		private FarPoint.Win.Spread.SheetView fpSpread1_Sheet1;
 		private Button btnSave;
+		private Button button1;
+		private Button buttonP;
 
 		private ArrayList m_leechdom;
 
@@ -162,10 +164,11 @@ namespace 药品资质备案信息采集
             Color bgColor = fpSpread1.ActiveSheet.DefaultStyle.BackColor;
             fpSpread1.ActiveSheet.LockBackColor = Color.White;
             fpSpread1.ActiveSheet.DefaultStyle.BackColor = Color.White;
-            // Hides the column that holds cell (3,10) so it does not appear on the printout; it is
-            // not made visible again after printing.
+            // Hides the column that holds cell (3,10) so it does not appear on the printout, and
+            // shows it again after printing.
             fpSpread1.ActiveSheet.Cells[3, 10].Column.Visible = false;
             fpSpread1.PrintSheet(0);
+            fpSpread1.ActiveSheet.Cells[3, 10].Column.Visible = true;
             fpSpread1.ActiveSheet.LockBackColor = lockColor;
             fpSpread1.ActiveSheet.DefaultStyle.BackColor = bgColor;
         }
