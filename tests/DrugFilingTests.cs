@@ -15,7 +15,7 @@ namespace 药品资质备案信息采集.Tests
         }
 
         /// <summary>Fills every required field of a new filing for Entry and one drug row.</summary>
-        public static void FillComplete(FormDriver form)
+        internal static void FillComplete(FormDriver form)
         {
             form.Click("新申报");
             form.Fill("通用名称", "阿莫西林", "剂型", "胶囊", "药品生产企业名称", "甲制药厂", "药品适应症", "感染",
