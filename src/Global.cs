@@ -804,7 +804,8 @@ namespace 药品资质备案信息采集
                         int nRet = dbo.ExecuteSQLNonquery(db, trans, item);
                         // nBegin moves forward only on a one-row result. An INSERT stores the new
                         // ID in that row's Tag, so the next save issues an UPDATE for the row
-                        // instead of a second INSERT.
+                        // instead of a second INSERT; a DELETE clears it, so the next save does
+                        // not delete the row again.
                         if (nRet == 1)
                         {
                             if (item.ToUpper().StartsWith("INSERT"))
@@ -812,6 +813,8 @@ namespace 药品资质备案信息采集
                                 string sNewDrugID = GetLastInsertId(dbo, db, trans, sDrugTableName);
                                 fpSpread.Rows[nBegin].Tag = sNewDrugID;
                             }
+                            else if (item.ToUpper().StartsWith("DELETE"))
+                                fpSpread.Rows[nBegin].Tag = null;
                             nBegin++;
                         }
                         else

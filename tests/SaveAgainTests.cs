@@ -77,7 +77,8 @@ namespace 药品资质备案信息采集.Tests
                     form.Press("btnSave");
                     form.FillDrugRow(7, "药品批准文号", "", "规格", "", "包材", "", "装量", "", "单位", "");
                     form.Press("btnSave");
-                    Assert.Equal("保存成功", form.LastMessage);
+                    form.Press("btnSave");
+                    Assert.Equal(new[] { "保存成功", "保存成功", "保存成功" }, form.Messages.ToArray());
                 }
                 Assert.Equal("国药准字H1", Db.Query("SELECT 药品批准文号 FROM 药品基本信息表").Rows[0][0]);
                 Assert.Equal(1L, Db.Count("药品基本信息表"));
