@@ -8,9 +8,9 @@ namespace 药品资质备案信息采集
     /// </summary>
     public class MdiFiling : Form
     {
-        public static ToolStripMenuItem Menu_Save = new ToolStripMenuItem("保存");
-        public static ToolStripMenuItem Menu_Save_N = new ToolStripMenuItem("另存");
-        public static ToolStripMenuItem Menu_WinUpdate = new ToolStripMenuItem("更新");
+        public static ToolStripMenuItem Menu_Save = new ToolStripMenuItem();
+        public static ToolStripMenuItem Menu_Save_N = new ToolStripMenuItem();
+        public static ToolStripMenuItem Menu_WinUpdate = new ToolStripMenuItem();
 
         //为true时不能从菜单保存
         public bool _Flag = false;

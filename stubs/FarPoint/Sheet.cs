@@ -242,7 +242,6 @@ namespace FarPoint.Win.Spread
 
         public Row this[int index] { get { return sheet.rows[index]; } }
         public Row Get(int index) { return sheet.rows[index]; }
-        public int Count { get { return sheet.rows.Count; } }
     }
 
     public class Columns
@@ -256,7 +255,6 @@ namespace FarPoint.Win.Spread
 
         public Column this[int index] { get { return sheet.columns[index]; } }
         public Column Get(int index) { return sheet.columns[index]; }
-        public int Count { get { return sheet.columns.Count; } }
     }
 
     /// <summary>One sheet: RowCount x ColumnCount cells and the settings the forms give it.</summary>

@@ -96,11 +96,8 @@ namespace FarPoint.Win
     /// <summary>A background picture of a cell type; kept, not drawn.</summary>
     public class Picture
     {
-        public Image Image { get; private set; }
-
         public Picture(Image image, RenderStyle style, Color backColor, int margin, HorizontalAlignment h, VerticalAlignment v)
         {
-            Image = image;
         }
     }
 }
