@@ -356,11 +356,10 @@ namespace 药品资质备案信息采集
 
                         m_previousState1 = m_currentState1;
                         m_previousState2 = false;
+                        m_currentState2 = false;
                     }
                 }
 
-                // This runs after box 1 was handled, so if both appear newly checked, box 2 wins
-                // and box 1 is cleared.
                 if ((m_currentState2 ^ m_previousState2))                                                                   //说明选择项改变（点击的都是不同的复选框）
                 {
                     if (m_currentState2 == true)

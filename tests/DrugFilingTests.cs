@@ -52,6 +52,7 @@ namespace 药品资质备案信息采集.Tests
                     Assert.Equal(false, form["新申报"].Value);
                     form.Click("新申报");
                     Assert.Equal(false, form["已备案药品信息变更"].Value);
+                    Assert.Equal(true, form["新申报"].Value);
                 }
             });
         }
