@@ -439,16 +439,16 @@ namespace 药品资质备案信息采集
         /// </summary>
         private bool JudgeDataValid()
         {
-            // The catalogue number in row 3, column 1 is required in every mode. This check runs
+            // The catalogue number in row 2, column 1 is required in every mode. This check runs
             // first, so it is the first message a user sees.
-            if (fpSpread1.Sheets[0].Cells[3, 1].Value == null)
+            if (fpSpread1.Sheets[0].Cells[2, 1].Value == null)
             {
                 MessageBox.Show("药品目录编号不能为空,请输入药品目录编号!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return false;
             }
             // Row 10 (_DRUG_END), column 8 must hold exactly 1, or both saving and printing are
-            // refused. The cast needs the cell to hold a boxed int.
-            if ((int)fpSpread1.Sheets[0].Cells[_DRUG_END, 8].Value != 1)
+            // refused. An empty cell counts as 0.
+            if (Convert.ToInt32(fpSpread1.Sheets[0].Cells[_DRUG_END, 8].Value) != 1)
             {
                 MessageBox.Show("申报人未确认或企业未盖章不能操作,请谨慎打印或保存!", "企业确认提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return false;
@@ -467,21 +467,21 @@ namespace 药品资质备案信息采集
                   MessageBox.Show("申报人联系电话为必须项请输入该内容！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                   return false;
                }
-               // The lookup key is the text of row 2 plus "_?" plus the catalogue number, with "/"
+               // The lookup key is the generic name plus "_?" plus the catalogue number, with "/"
                // turned into "$" because "/" cannot appear in a Windows file name. Example: "A"
                // and "X/1" give "A_?X$1".
-               if (!Almighty.NETFileTooth(fpSpread1.Sheets[0].Cells[2, 1].Text.Trim() + "_?" + fpSpread1.Sheets[0].Cells[3, 1].Text.Trim().Replace("/", "$"), GetPath() + "\\Profiles", "*"))
+               if (!Almighty.NETFileTooth(fpSpread1.Sheets[0].Cells[2, 7].Text.Trim() + "_?" + fpSpread1.Sheets[0].Cells[2, 1].Text.Trim().Replace("/", "$"), GetPath() + "\\Profiles", "*"))
                {
                   MessageBox.Show("您申报的'通用名' + '药品目录编号' 在 网络库中不存在不存在请选择'新申报'或'查看'按钮!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                   return false;
                }
             }
             //判断是否为新申报
-            if ((int)fpSpread1.Sheets[0].Cells[_DRUG_BEGIN-1, 0].Value == 1)
+            if (Convert.ToInt32(fpSpread1.Sheets[0].Cells[1, 0].Value) == 1)
             {
-                // A new filing needs the trade name in row 3, column 6 and an approval number. No
+                // A new filing needs the trade name in row 3, column 7 and an approval number. No
                 // other field is checked for it.
-                if (fpSpread1.Sheets[0].Cells[3, 6].Value == null || fpSpread1.Sheets[0].Cells[3, 6].Value.ToString() == "")
+                if (fpSpread1.Sheets[0].Cells[3, 7].Value == null || fpSpread1.Sheets[0].Cells[3, 7].Value.ToString() == "")
                 {
                     MessageBox.Show("商品名称不能为空,请输入企业申报的商品名称!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return false;

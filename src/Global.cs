@@ -309,9 +309,9 @@ namespace 药品资质备案信息采集
                 else
                     sSql += " WHERE ID=" + sUpdateId;
 
-                // A row with a Tag and no filled cells is deleted from the drug table. A row
-                // without a Tag and no filled cells is skipped, so clearing a row removes its
-                // saved record.
+                // A row with a Tag and no filled cells is deleted from the drug table, so clearing
+                // a row removes its saved record. A row without a Tag and no filled cells gets a
+                // null entry, so the list keeps one entry for each drug row.
                 if (bNeedSave)
                     sRet.Add(sSql + sValues);
                 else if (!string.IsNullOrEmpty(sUpdateId))
@@ -319,6 +319,8 @@ namespace 药品资质备案信息采集
                     string sSqlDelete = String.Format("DELETE from {0} where ID={1}", sTableName, sUpdateId);
                     sRet.Add(sSqlDelete);
                 }
+                else
+                    sRet.Add(null);
             }
 
             return sRet;
@@ -797,15 +799,20 @@ namespace 药品资质备案信息采集
                     Row rowEnd = fpSpread.GetRowFromTag(null, "DrugEnd");
                     int nBegin = rowBegin.Index + 1;
                     int nEnd = rowEnd.Index;
-                    // Statements arrive in grid order, one for each drug row that has text or a
-                    // row Tag; rows with neither produce none.
+                    // Statements arrive in grid order, one for each drug row; a row with neither
+                    // text nor a row Tag has a null entry and is skipped.
                     foreach (string item in sSQLChildren)
                     {
+                        if (item == null)
+                        {
+                            nBegin++;
+                            continue;
+                        }
                         int nRet = dbo.ExecuteSQLNonquery(db, trans, item);
-                        // nBegin moves forward only on a one-row result. An INSERT stores the new
-                        // ID in that row's Tag, so the next save issues an UPDATE for the row
-                        // instead of a second INSERT; a DELETE clears it, so the next save does
-                        // not delete the row again.
+                        // A statement must change one row. An INSERT stores the new ID in that
+                        // row's Tag, so the next save issues an UPDATE for the row instead of a
+                        // second INSERT; a DELETE clears it, so the next save does not delete the
+                        // row again.
                         if (nRet == 1)
                         {
                             if (item.ToUpper().StartsWith("INSERT"))
@@ -819,11 +826,11 @@ namespace 药品资质备案信息采集
                         }
                         else
                         {
-                            MessageBox.Show("保存药品数据失败");
+                            throw new Exception("保存药品数据失败");
                         }
                     }
-                    // The commit runs even after a "保存药品数据失败" message, because a statement that
-                    // affects no rows does not throw. Only exceptions roll back.
+                    // A statement that affects no rows throws above, so the save is rolled back
+                    // instead of committed.
                     trans.Commit();                        
                     MessageBox.Show("保存成功");
                 }

@@ -1,4 +1,6 @@
+using System;
 using System.Data;
+using System.Linq;
 using Xunit;
 
 namespace 药品资质备案信息采集.Tests
@@ -82,6 +84,26 @@ namespace 药品资质备案信息采集.Tests
                 }
                 Assert.Equal("国药准字H1", Db.Query("SELECT 药品批准文号 FROM 药品基本信息表").Rows[0][0]);
                 Assert.Equal(1L, Db.Count("药品基本信息表"));
+            });
+        }
+
+        [Fact]
+        public void ABlankDrugRowBetweenFilledRowsKeepsEachRowsID()
+        {
+            FormDriver.Run(delegate
+            {
+                using (FormDriver form = new FormDriver("drug", DrugFilingTests.Entry))
+                {
+                    DrugFilingTests.FillComplete(form);
+                    form.FillDrugRow(8, "药品批准文号", "国药准字H3", "规格", "1g", "包材", "瓶", "装量", "6", "单位", "粒");
+                    form.Press("btnSave");
+                    Assert.Equal("", form.Sheet.Rows[7].Tag);
+                    Assert.Equal(Db.Query("SELECT ID FROM 药品基本信息表 WHERE 规格='1g'").Rows[0][0].ToString(), Convert.ToString(form.Sheet.Rows[8].Tag));
+                    string ids = string.Join(",", Db.Query("SELECT ID FROM 药品基本信息表 ORDER BY ID").Rows.Cast<DataRow>().Select(r => r[0]));
+                    form.Press("btnSave");
+                    Assert.Equal(ids, string.Join(",", Db.Query("SELECT ID FROM 药品基本信息表 ORDER BY ID").Rows.Cast<DataRow>().Select(r => r[0])));
+                    Assert.Equal(new[] { "保存成功", "保存成功" }, form.Messages.ToArray());
+                }
             });
         }
 
