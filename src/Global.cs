@@ -59,7 +59,7 @@ namespace 药品资质备案信息采集
         /// <returns></returns>
         public static bool ValidateForm(SheetView fpSpread, string[] sFields,string[] sFieldsNullable, ref string sMsg, ArrayList leechdom)
         {
-            bool nRet = true;
+            bool bRet = true;
             // The message header is always set, even when validation passes. Callers should use it
             // only when the result is false.
             sMsg = "必须输入以下信息:\r\n";
@@ -83,13 +83,13 @@ namespace 药品资质备案信息采集
                         if (!bIsInArray)
                         {
                             sMsg += "\"" + s + "\"\r\n";
-                            nRet = false;
+                            bRet = false;
                         }
                     }
                 }
             }
 
-            return nRet;
+            return bRet;
         }
 
         public static bool IsInArray(string sFind, string[] sArray)
@@ -115,7 +115,7 @@ namespace 药品资质备案信息采集
         {
             Cell cell1 = fpSpread.GetCellFromTag(null, "新申报");
             Cell cell2 = fpSpread.GetCellFromTag(null, "已备案药品信息变更");
-            bool bProtect1 = false,bProtect2=false;
+            bool bNewFiling = false,bChangeFiling=false;
             // The checkbox values are read only when both tagged cells exist. If either is
             // missing, the check fails.
             if (cell1 != null && cell2 != null)
@@ -123,11 +123,11 @@ namespace 药品资质备案信息采集
                 // A null Value means the box was never touched, which counts as unchecked. A
                 // non-null Value must be a bool for the cast.
                 if (cell1.Value != null)
-                    bProtect1 = (bool)cell1.Value;
+                    bNewFiling = (bool)cell1.Value;
                 if (cell2.Value != null)
-                    bProtect2 = (bool)cell2.Value;                
+                    bChangeFiling = (bool)cell2.Value;                
             }
-            if (bProtect1 == false && bProtect2 == false)
+            if (bNewFiling == false && bChangeFiling == false)
             {
                 return false;
             }
@@ -411,11 +411,10 @@ namespace 药品资质备案信息采集
                 if (sField == "备案标识")
                 {
                     Cell c = fpSpread.GetCellFromTag(null, "新申报");
-                    bool bProtect1 = false;
+                    bool bNewFiling = false;
                     if (c != null && c.Value != null)
-                        bProtect1 = (bool)c.Value;
-                    string sValue = "";
-                    sValue = bProtect1 ? "新申报" : "已备案药品信息变更";
+                        bNewFiling = (bool)c.Value;
+                    string sValue = bNewFiling ? "新申报" : "已备案药品信息变更";
 
 
                     if (nStep > 0)
@@ -747,7 +746,6 @@ namespace 药品资质备案信息采集
         /// <returns></returns>
         public static string GetLastInsertId(AccessDbClass dbo, OleDbConnection db, OleDbTransaction trans, string sTableName)
         {
-            string sRet = "";
             DataTable dt = dbo.SelectToDataTable(db, trans,
                 "select max(ID) as ID from " + sTableName);
             // max(ID) on an empty table gives DBNull rather than null, so this check does not
@@ -758,9 +756,7 @@ namespace 药品资质备案信息采集
                 return null;
             }
 
-            sRet = dt.Rows[0][0].ToString();
-
-            return sRet;
+            return dt.Rows[0][0].ToString();
         }
         /// <summary>
         /// 请求保存记录
