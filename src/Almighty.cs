@@ -16,7 +16,7 @@ namespace 药品资质备案信息采集
         /// <summary>
         /// 目录中是否有这样的文件，name可带通配符
         /// </summary>
-        public static bool NETFileTooth(string name, string folder, string extension)
+        public static bool NETFileExists(string name, string folder, string extension)
         {
             return Directory.Exists(folder) && Directory.GetFiles(folder, name + "." + extension).Length > 0;
         }

@@ -470,7 +470,7 @@ namespace 药品资质备案信息采集
                // The lookup key is the generic name plus "_?" plus the catalogue number, with "/"
                // turned into "$" because "/" cannot appear in a Windows file name. Example: "A"
                // and "X/1" give "A_?X$1".
-               if (!Almighty.NETFileTooth(fpSpread1.Sheets[0].Cells[2, 7].Text.Trim() + "_?" + fpSpread1.Sheets[0].Cells[2, 1].Text.Trim().Replace("/", "$"), GetPath() + "\\Profiles", "*"))
+               if (!Almighty.NETFileExists(fpSpread1.Sheets[0].Cells[2, 7].Text.Trim() + "_?" + fpSpread1.Sheets[0].Cells[2, 1].Text.Trim().Replace("/", "$"), GetPath() + "\\Profiles", "*"))
                {
                   MessageBox.Show("您申报的'通用名' + '药品目录编号' 在 网络库中不存在不存在请选择'新申报'或'查看'按钮!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                   return false;
