@@ -425,10 +425,10 @@ namespace 药品资质备案信息采集
         {
             this.fpSpread1.Sheets[0].DataAutoCellTypes = false;
             // The two filing-type check boxes (新申报, 已备案药品信息变更) are row 1, columns 0 and 1.
-            FarPoint.Win.Spread.CellType.CheckBoxCellType drugTypes = (CheckBoxCellType)this.fpSpread1.Sheets[0].Cells[1, 0].CellType;
-            drugTypes.ThreeState = true;
-            FarPoint.Win.Spread.CellType.CheckBoxCellType changeTypes = (CheckBoxCellType)this.fpSpread1.Sheets[0].Cells[1, 1].CellType;
-            changeTypes.ThreeState = true;
+            FarPoint.Win.Spread.CellType.CheckBoxCellType newFilingType = (CheckBoxCellType)this.fpSpread1.Sheets[0].Cells[1, 0].CellType;
+            newFilingType.ThreeState = true;
+            FarPoint.Win.Spread.CellType.CheckBoxCellType changeFilingType = (CheckBoxCellType)this.fpSpread1.Sheets[0].Cells[1, 1].CellType;
+            changeFilingType.ThreeState = true;
             // Row 2, column 1 is the catalogue-number input, so editing starts there.
             fpSpread1.Sheets[0].ActiveRowIndex = 2;
             fpSpread1.Sheets[0].ActiveColumnIndex = 1;
