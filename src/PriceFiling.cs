@@ -113,7 +113,7 @@ namespace 药品资质备案信息采集
                 return;
             }
             TextCellType t = new TextCellType();
-            ((EditBaseCellType)t).WordWrap = true;
+            t.WordWrap = true;
             Global.SaveData(ref fpSpread1_Sheet1, ref m_sId, enumTableType.PriceManager, "价格管理药品备案表", m_sFields, m_sFieldsNullable, "药品基本信息表", m_sDrugFields, m_sDrugFieldsNullable, 2, m_leechdom);
         }
 
