@@ -100,16 +100,12 @@ namespace 药品资质备案信息采集
         /// <returns></returns>
         public DataSet SelectToDataSet(OleDbConnection conn, string SQL, string subtableName,DataSet DataSetName)
         {
-            // Fills the DataSet passed in and returns that same instance; the new DataTable and
-            // DataSet here are not used.
+            // Fills the DataSet passed in and returns that same instance.
             OleDbDataAdapter da = new OleDbDataAdapter();
             OleDbCommand MyCmd = new OleDbCommand(SQL, conn);
             da.SelectCommand = MyCmd;
-            DataTable dt = new DataTable();
-            DataSet ds = new DataSet();
-            ds = DataSetName;
             da.Fill(DataSetName, subtableName);
-            return ds;
+            return DataSetName;
         }
 
         /// <summary>
