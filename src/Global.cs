@@ -40,10 +40,10 @@ namespace 药品资质备案信息采集
                             cell.VerticalAlignment = CellVerticalAlignment.Center;
                         }
                     }
-                    catch (SystemException ex)
+                    catch (SystemException)
                     {
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                     }
                 }
